@@ -1,0 +1,11 @@
+public class AnimantionEvent : UnityEngine.MonoBehaviour {
+
+    public AnimantionEvent() {
+    }
+    /// <summary>
+    /// Animation events look handlers up by name, so renaming this breaks the link.
+    /// </summary>
+    public void OnFinishResultAni() {
+        GameManager.Instance.ShowOpenCharPopup();
+    }
+}
