@@ -158,7 +158,7 @@ static class Scenes
 		ad.Android_Unit_ID = new AdUnitID { APP = "app-android", Banner = "banner", Interstitial = "interstitial", RewardVideo = "rewarded", HouseAd = "house" };
 		ad.IOS_Unit_ID = new AdUnitID { APP = "app-ios", Banner = "banner", Interstitial = "interstitial", RewardVideo = "rewarded", HouseAd = "house" };
 		ad.bannerAdSet = new BannerAdSetting { adSize = BannerSize.Banner, adPosition = AdPosition.Bottom };
-		ad.InterstitialADSet = new InterstitialAdSetting { enable = true, adTerm = 3 };
+		ad.InterstitialADSet = new InterstitialAdSetting { enable = true, adTerm = 5 };
 		ad.HouseADSet = new HouseAdSetting { enable = true, adTermCount = 3 };
 		ad.RewardedADSet = new RewardedAdSetting { enable = true, adTerm = 5, requestAgainSeconds = 5 };
 

@@ -466,7 +466,14 @@ public class GameManager : MonoBehaviour {
 			bUsed[blocks[data.column_index[col, i]].GetNumber()] = true;
 			bUsed[blocks[data.area_index[area, i]].GetNumber()] = true;
 		}
+		return PackFreeNumber(bUsed);
+	}
 
+	/// <summary>
+	/// Digits 1 to 9 not used, packed as Blocks packs notes: digit d adds 10^(d-1).
+	/// </summary>
+	public static int PackFreeNumber(bool[] bUsed)
+	{
 		int result = 0;
 		int digit = 1;
 		for (int num = 1; num <= 9; num++)

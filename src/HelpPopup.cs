@@ -53,7 +53,7 @@ public class HelpPopup : UI_PoupupBase
     }
 
     /// <summary>
-    /// The digits the sample's row, column and box leave free, packed as Blocks packs notes.
+    /// The digits the sample's row, column and box leave free.
     /// </summary>
     private int GetMemoNumber(int index)
     {
@@ -65,16 +65,7 @@ public class HelpPopup : UI_PoupupBase
             if (i / 9 == row || i % 9 == col || (i / 27 == row / 3 && (i % 9) / 3 == col / 3))
                 bUsed[SAMPLE[i] - '0'] = true;
         }
-
-        int result = 0;
-        int digit = 1;
-        for (int num = 1; num <= 9; num++)
-        {
-            if (bUsed[num] == false)
-                result += digit;
-            digit *= 10;
-        }
-        return result;
+        return GameManager.PackFreeNumber(bUsed);
     }
 
     public void OnClickBtn(GameObject go)
