@@ -101,7 +101,8 @@ static class Screen
 	{
 		string[] lines = Lines(text);
 		int at = Array.LastIndexOf(lines, header);
-		return lines.Skip(at + 1).Take(9).SelectMany(l => l.Split(' ')).ToArray();
+		// Analytics lines printed from another thread may fall between the rows.
+		return lines.Skip(at + 1).Where(l => l.Length == 17 && l[1] == ' ').Take(9).SelectMany(l => l.Split(' ')).ToArray();
 	}
 
 	public static int[] Board(string text, string name = "Board")
