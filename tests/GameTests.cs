@@ -12,6 +12,17 @@ public class GameTests
 		return System.Array.IndexOf(board, 0);
 	}
 
+	// The digits whose buttons show: nine placed hide a digit's button.
+	static int[] Digits(int[] board)
+	{
+		return Enumerable.Range(1, 9).Where(d => board.Count(n => n == d) < 9).ToArray();
+	}
+
+	static string Num(int digit)
+	{
+		return "tap 2_Num_" + digit + "_Btn";
+	}
+
 	static int Seconds(string text)
 	{
 		return (int)System.TimeSpan.Parse("0:" + Screen.Label(text, "Time")).TotalSeconds;
@@ -61,7 +72,8 @@ public class GameTests
 		int[] board = Screen.Board(s.Start());
 		int[] answer = Sudoku.Solve(board);
 		int cell = FirstEmpty(board);
-		int given = Enumerable.Range(0, 81).First(i => board[i] > 0 && Sudoku.Peer(i, cell));
+		// A clashing digit whose button stays (nine placed would hide it).
+		int given = Enumerable.Range(0, 81).First(i => board[i] > 0 && Sudoku.Peer(i, cell) && board.Count(n => n == board[i]) < 8);
 
 		string clash = s.Do("tap " + cell, "tap 2_Num_" + board[given] + "_Btn");
 		Assert.Equal(board[given], Screen.Board(clash)[cell]);
@@ -84,15 +96,17 @@ public class GameTests
 	public void Note_mode_toggles_notes_from_the_button_or_a_double_tap()
 	{
 		using Session s = new Session();
-		int cell = FirstEmpty(Screen.Board(s.Start()));
-		string notes = s.Do("tap " + cell, "tap 2_Note_Btn", "tap 2_Num_3_Btn", "tap 2_Num_5_Btn", "tap 2_Num_7_Btn", "tap 2_Num_3_Btn");
+		int[] board = Screen.Board(s.Start());
+		int cell = FirstEmpty(board);
+		int[] d = Digits(board);
+		string notes = s.Do("tap " + cell, "tap 2_Note_Btn", Num(d[0]), Num(d[1]), Num(d[2]), Num(d[0]));
 		Assert.Contains("NoteMode", Screen.Items(notes, "shown"));
-		Assert.Equal("57", Screen.Notes(notes)[cell]);
+		Assert.Equal("" + d[1] + d[2], Screen.Notes(notes)[cell]);
 		Assert.Equal(0, Screen.Board(notes)[cell]);
 
-		string input = s.Do("double " + cell, "tap 2_Num_4_Btn");
+		string input = s.Do("double " + cell, Num(d[3]));
 		Assert.DoesNotContain("NoteMode", Screen.Items(input, "shown"));
-		Assert.Equal(4, Screen.Board(input)[cell]);
+		Assert.Equal(d[3], Screen.Board(input)[cell]);
 		Assert.False(Screen.Notes(input).ContainsKey(cell));
 	}
 
@@ -100,12 +114,13 @@ public class GameTests
 	public void Erase_clears_the_digit_or_the_notes()
 	{
 		using Session s = new Session();
-		int cell = FirstEmpty(Screen.Board(s.Start()));
-		string digit = s.Do("tap " + cell, "tap 2_Num_4_Btn", "tap 2_Erase_Btn");
+		int[] board = Screen.Board(s.Start());
+		int cell = FirstEmpty(board);
+		string digit = s.Do("tap " + cell, Num(Digits(board)[0]), "tap 2_Erase_Btn");
 		Assert.Equal(0, Screen.Board(digit)[cell]);
 		Assert.Contains("[sound] Erase", digit);
 
-		string notes = s.Do("tap 2_Note_Btn", "tap 2_Num_1_Btn", "tap 2_Num_2_Btn", "tap 2_Erase_Btn");
+		string notes = s.Do("tap 2_Note_Btn", Num(Digits(board)[0]), Num(Digits(board)[1]), "tap 2_Erase_Btn");
 		Assert.False(Screen.Notes(notes).ContainsKey(cell));
 	}
 
@@ -178,7 +193,7 @@ public class GameTests
 		Assert.Equal(new[] { "Game" }, Screen.Open(s.Do("tap 4_Play_Btn")));
 
 		int cell = FirstEmpty(board);
-		string reset = s.Do("tap " + cell, "tap 2_Num_1_Btn", "tap 2_Pause_Btn", "tap 4_Retry_Btn", "tap 5_Btn_Reset");
+		string reset = s.Do("tap " + cell, Num(Digits(board)[0]), "tap 2_Pause_Btn", "tap 4_Retry_Btn", "tap 5_Btn_Reset");
 		Assert.Equal(board, Screen.Board(reset));
 		Assert.Equal("00:00", Screen.Label(reset, "Time"));
 
@@ -217,8 +232,8 @@ public class GameTests
 		using Session s = new Session();
 		int[] board = Screen.Board(s.Start());
 		int[] empty = Enumerable.Range(0, 81).Where(i => board[i] == 0).ToArray();
-		string left = s.Do("tap " + empty[0], "tap 2_Num_1_Btn", "tap 2_QuickMemo_Btn", "tap " + empty[1], "tap 2_Erase_Btn",
-			"double " + empty[2], "tap 2_Num_9_Btn", "wait 1.2", "tap " + empty[3]);
+		string left = s.Do("tap " + empty[0], Num(Digits(board)[0]), "tap 2_QuickMemo_Btn", "tap " + empty[1], "tap 2_Erase_Btn",
+			"double " + empty[2], Num(Digits(board)[1]), "wait 1.2", "tap " + empty[3]);
 		s.Quit();
 
 		using Session again = new Session(s.Prefs);
