@@ -86,8 +86,6 @@ public abstract class UITweener : MonoBehaviour
 	float m_StartTime;
 	float m_Factor;
 
-	public float tweenFactor { get { return m_Factor; } }
-
 	public void ResetToBeginning()
 	{
 		m_Started = false;

@@ -59,11 +59,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return FindObjectOfType(typeof(T)) as T;
-		}
-
 		// The components of type T (or the GameObjects, for T = GameObject) on active objects.
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
@@ -102,10 +97,6 @@ namespace UnityEngine
 		internal bool m_DontDestroy;
 		Transform m_Transform;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -116,7 +107,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_Transform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_ActiveSelf; } }
 
 		public bool activeInHierarchy
@@ -238,13 +228,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
-		public int childCount { get { return m_Children.Count; } }
-
-		public Transform GetChild(int index)
-		{
-			return m_Children[index];
-		}
-
 		public void SetParent(Transform newParent)
 		{
 			if (m_Parent != null)
@@ -274,8 +257,6 @@ namespace UnityEngine
 				EngineHost.RefreshBehaviour(this);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return m_On; } }
 	}
 
 	public class MonoBehaviour : Behaviour
