@@ -265,6 +265,10 @@ public class GameManager : MonoBehaviour {
 
 	void PauseGame()
 	{
+		// 완료 이펙트, 결과 화면에서는 일시정지 없음
+		if (m_eState != GAME_STATE.PLAY || m_bEndInit)
+			return;
+
 		m_eState = GAME_STATE.PAUSE;
 		Data.SavePlayData();
 		pause_grp.root.SetActive(true);
