@@ -94,12 +94,32 @@ public static class Program
 		List<GameObject> found = UnityEngine.Object.FindObjectsOfType<GameObject>()
 			.Where(go => go.name == name || PathOf(go).EndsWith("/" + name)).ToList();
 		if (found.Count == 1)
-			return found[0];
+		{
+			if (Reachable(found[0]))
+				return found[0];
+			Console.WriteLine(name + " is covered");
+			return null;
+		}
 		if (found.Count == 0)
 			Console.WriteLine("error: nothing named " + name + " on screen");
 		else
 			Console.WriteLine("error: " + name + " is ambiguous: " + string.Join(", ", found.Select(PathOf)));
 		return null;
+	}
+
+	// Only the top-most open panel takes touches, and an active cover takes those of what it lies over.
+	static bool Reachable(GameObject go)
+	{
+		GameObject top = Scenes.Panels.LastOrDefault(panel => panel.activeInHierarchy);
+		bool inTop = top == null;
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			GameObject cover;
+			if (Scenes.Covers.TryGetValue(t.gameObject, out cover) && cover.activeInHierarchy)
+				return false;
+			inTop |= t.gameObject == top;
+		}
+		return inTop;
 	}
 
 	static bool Settled()
@@ -179,7 +199,7 @@ public static class Program
 
 		Console.WriteLine("open: " + string.Join(", ", Scenes.Panels.Where(go => go.activeInHierarchy).Select(go => go.name)));
 		Console.WriteLine("shown: " + string.Join(", ", Scenes.Marks.Where(go => go.activeInHierarchy).Select(go => go.name)));
-		Console.WriteLine("buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<UIButton>().Select(b => b.name)));
+		Console.WriteLine("buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<UIButton>().Where(b => Reachable(b.gameObject)).Select(b => b.name)));
 	}
 
 	// S selected, F its row, column or box, = the same digit, H a help line, X the help cross.

@@ -11,6 +11,8 @@ static class Scenes
 	public static readonly List<GameObject> Panels = new List<GameObject>();
 	public static readonly List<GameObject> Marks = new List<GameObject>();
 	public static readonly List<Blocks[]> Boards = new List<Blocks[]>();
+	// What an active cover lies over: it takes the touches meant for that object.
+	public static readonly Dictionary<GameObject, GameObject> Covers = new Dictionary<GameObject, GameObject>();
 
 	public static readonly Color Empty = new Color(1f, 1f, 1f);
 	public static readonly Color Selected = new Color(0.5f, 0.8f, 1f);
@@ -141,6 +143,7 @@ static class Scenes
 		Panels.Clear();
 		Marks.Clear();
 		Boards.Clear();
+		Covers.Clear();
 
 		GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
 		Action<GameObject> gmClick = gm.OnClickBtn;
@@ -197,8 +200,9 @@ static class Scenes
 		CheckRewardAD reward = pauseRoot.AddComponent<CheckRewardAD>();
 		foreach (string name in new[] { "4_Retry_Btn", "4_Difficult_Btn", "4_Exit_Btn", "3_Setting_Btn", "3_Help_Btn", "4_Play_Btn" })
 			Button(pauseRoot, name, pause.OnclickBtn);
-		Button(pauseRoot, "5_RewardAD_Btn", go => reward.OnClickShowAD());
+		GameObject rewardBtn = Button(pauseRoot, "5_RewardAD_Btn", go => reward.OnClickShowAD());
 		reward.goWaitAD = Mark(pauseRoot, "WaitAD");
+		Covers.Add(rewardBtn, reward.goWaitAD);
 		reward.labWaitTime = Label(reward.goWaitAD, "WaitTime");
 
 		// Result panel: its clip ends with OnFinishResultAni.
@@ -269,6 +273,7 @@ static class Scenes
 			item.goSelected = Mark(item.goUnLockGrp, "Selected_" + i, false);
 			item.goLockGrp = Mark(itemGo, "Lock_" + i, false);
 			item.labOpenPoint = Label(item.goLockGrp, "OpenPoint_" + i);
+			Covers.Add(itemGo, item.goLockGrp);
 			chars.charItems[i] = item;
 		}
 		Button(chars.gameObject, "4_Close_Btn", chars.OnClickBtn);

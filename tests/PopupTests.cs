@@ -41,7 +41,8 @@ public class PopupTests
 		Assert.DoesNotContain("Lock_1", Screen.Items(unlocked, "shown"));
 		Assert.Contains("Lock_2", Screen.Items(unlocked, "shown"));
 
-		string picked = s.Do("tap CharItem_1", "tap CharPopup/4_Close_Btn");
+		string picked = s.Do("tap CharItem_2", "tap CharItem_1", "tap CharPopup/4_Close_Btn");
+		Assert.Contains("CharItem_2 is covered", picked);
 		Assert.Contains("TitleChar_1", Screen.Items(picked, "shown"));
 		Assert.DoesNotContain("TitleChar_0", Screen.Items(picked, "shown"));
 		s.Quit();
@@ -133,6 +134,7 @@ public class PopupTests
 		Assert.Equal("4", Screen.Label(watched, "HintCount"));
 		Assert.Contains("WaitAD", Screen.Items(watched, "shown"));
 		Assert.Equal("Free hint in 00:04", Screen.Label(watched, "WaitTime"));
+		Assert.Equal("4", Screen.Label(s.Do("tap 5_RewardAD_Btn"), "HintCount"));
 
 		Assert.DoesNotContain("WaitAD", Screen.Items(s.Do("wait 5.5"), "shown"));
 	}

@@ -32,7 +32,7 @@ public class RuleTests
 		using Session s = new Session();
 		string slow = s.Solve(s.Start(), "wait 2");
 		string fast = s.Solve(s.Do("tap 6_Next_Btn"));
-		s.Do("tap 6_Next_Btn", "tap 2_Pause_Btn", "tap 4_Retry_Btn", "tap 5_Btn_New");
+		s.Do("tap OpenCharPopup/5_Btn_Ok", "tap 6_Next_Btn", "tap 2_Pause_Btn", "tap 4_Retry_Btn", "tap 5_Btn_New");
 		s.Quit();
 
 		string saved = JsonDocument.Parse(File.ReadAllText(s.Prefs)).RootElement.GetProperty("strings").GetProperty("UINFO_DATA").GetString();
@@ -55,7 +55,7 @@ public class RuleTests
 		using Session s = new Session();
 		Assert.Contains("[ads] interstitial shown interstitial", s.Solve(s.Start()));
 		Assert.DoesNotContain("[ads] interstitial shown", s.Solve(s.Do("tap 6_Next_Btn")));
-		Assert.Contains("[ads] interstitial shown interstitial", s.Solve(s.Do("wait 5", "tap 6_Next_Btn")));
+		Assert.Contains("[ads] interstitial shown interstitial", s.Solve(s.Do("wait 5", "tap OpenCharPopup/5_Btn_Ok", "tap 6_Next_Btn")));
 		Assert.Contains("[ads] interstitial shown house", s.Solve(s.Do("wait 5", "tap 6_Next_Btn")));
 	}
 
