@@ -125,10 +125,12 @@ public class ADManager : MonoSingleton<ADManager>
                 SetHousAdCount(0);
         }
 
-        // Seeds the free allowance only when no value is stored yet.
+        // Seeds the free allowance only when no value is stored yet, else restores it.
         int iTemp = PlayerPrefs.GetInt(INTER_FREE_COUNT, -1);
         if (iTemp == -1)
             SetInterFreeCount(InterstitialFreeCount);
+        else
+            m_iInterstitialFreeCount = iTemp;
     }
 
     //InterstitialAd
@@ -227,7 +229,7 @@ public class ADManager : MonoSingleton<ADManager>
         CheckADTime();
 
         //params : appID
-        string appId = Android_Unit_ID.APP;
+        string appId = (Application.platform == RuntimePlatform.IPhonePlayer ? IOS_Unit_ID : Android_Unit_ID).APP;
         MobileAds.Initialize(appId);
 
         //Interstitial AD
@@ -459,7 +461,7 @@ public class ADManager : MonoSingleton<ADManager>
         if (Application.platform == RuntimePlatform.OSXEditor)
             return;
 
-        string unitId = this.Android_Unit_ID.Banner;
+        string unitId = (Application.platform == RuntimePlatform.IPhonePlayer ? this.IOS_Unit_ID : this.Android_Unit_ID).Banner;
 
         // Only one banner exists at a time.
         DestroyBanner();
@@ -505,7 +507,7 @@ public class ADManager : MonoSingleton<ADManager>
     //Interstitial AD
     private void RequestInterstitial()
     {
-        string unitId = this.Android_Unit_ID.Interstitial;
+        string unitId = (Application.platform == RuntimePlatform.IPhonePlayer ? this.IOS_Unit_ID : this.Android_Unit_ID).Interstitial;
 
         DestroyInterstitial();
         InterstitialADSet.mInterstitial = new InterstitialAd(unitId);
@@ -554,7 +556,7 @@ public class ADManager : MonoSingleton<ADManager>
     //House AD
     private void RequestHouse()
     {
-        string unitId = this.Android_Unit_ID.HouseAd;
+        string unitId = (Application.platform == RuntimePlatform.IPhonePlayer ? this.IOS_Unit_ID : this.Android_Unit_ID).HouseAd;
 
         DestroyHouse();
         HouseADSet.mHouse = new InterstitialAd(unitId);
@@ -577,7 +579,7 @@ public class ADManager : MonoSingleton<ADManager>
     //Rewarded Video AD
     private void RequestRewardedVideo()
     {
-        string unitId = this.Android_Unit_ID.RewardVideo;
+        string unitId = (Application.platform == RuntimePlatform.IPhonePlayer ? this.IOS_Unit_ID : this.Android_Unit_ID).RewardVideo;
         // Stays REQUEST until the load succeeds or fails.
         RewardedADSet.adStatus = AD_STATUS.REQUEST;
 

@@ -13,8 +13,8 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 	{
 		get
 		{
-			// Once any instance is destroyed, the flag is never cleared, so Instance returns null
-			// for the rest of the run.
+			// Once the live instance is destroyed, as at quit, the flag is never cleared, so no
+			// new object is made while the app shuts down.
 			if(s_IsDestroyed)
 			{
 				return null;
@@ -37,11 +37,12 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 	
 	protected virtual void OnDestroy()
 	{
-		if (s_Instance)
+		// A removed copy leaves the live instance as it is.
+		if (s_Instance == this)
 		{
 			Destroy(s_Instance);
+			s_Instance = null;
+			s_IsDestroyed = true;
 		}
-		s_Instance = null;
-		s_IsDestroyed = true;
 	}
 }

@@ -59,6 +59,27 @@ public class RuleTests
 		Assert.Contains("[ads] interstitial shown house", s.Solve(s.Do("wait 5", "tap 6_Next_Btn")));
 	}
 
+	[Fact]
+	public void A_free_allowance_stored_at_an_earlier_launch_skips_the_next_interstitial()
+	{
+		string prefs = Session.NewPrefs();
+		Directory.CreateDirectory(Path.GetDirectoryName(prefs));
+		File.WriteAllText(prefs, "{\"strings\":{},\"ints\":{\"INTER_FREE_COUNT\":1}}");
+		using Session s = new Session(prefs);
+		Assert.DoesNotContain("[ads] interstitial shown", s.Solve(s.Start()));
+		Assert.Contains("[ads] interstitial shown interstitial", s.Solve(s.Do("tap 6_Next_Btn")));
+	}
+
+	class Manager : MonoSingleton<Manager> { }
+
+	[Fact]
+	public void Removing_a_second_copy_of_a_manager_keeps_the_first()
+	{
+		Manager first = MonoSingleton<Manager>.Instance;
+		UnityEngine.Object.Destroy(new UnityEngine.GameObject("Copy").AddComponent<Manager>());
+		Assert.Same(first, MonoSingleton<Manager>.Instance);
+	}
+
 	/// <summary>
 	/// The store pays only on this in-process call, so the game runs here, fed the same commands.
 	/// </summary>
