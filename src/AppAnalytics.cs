@@ -113,7 +113,7 @@ public class AppAnalytics : MonoSingleton<AppAnalytics> {
     public void RegistLocalNotification() {
         CancelLoacalNoti();
 
-        if (MonoSingleton<DataManager>.Instance.settingData.bNotificationOn) {
+        if (DataManager.Instance.settingData.bNotificationOn) {
             string msg = FunnyLocalize.GetString("NOTI_1");
             string msg2 = FunnyLocalize.GetString("NOTI_2");
             string msg3 = FunnyLocalize.GetString("NOTI_3");

@@ -64,7 +64,7 @@ public class CheckRewardAD : MonoBehaviour
     /// </summary>
     void CheckADTime()
     {
-        long            lNextTime  = MonoSingleton<ADManager>.Instance.GetRewardAdNextTime();
+        long            lNextTime  = ADManager.Instance.GetRewardAdNextTime();
         // Wait time is in milliseconds: the reward ad's next allowed time minus the current UTC
         // time.
         m_lWaitTime      = lNextTime - GameManager.UtcNowMilliseconds;
@@ -106,13 +106,13 @@ public class CheckRewardAD : MonoBehaviour
     {
         yield return null;
 
-        while( MonoSingleton<ADManager>.Instance.RewardedADSet.adStatus == AD_STATUS.NONE || 
-               MonoSingleton<ADManager>.Instance.RewardedADSet.adStatus == AD_STATUS.REQUEST )
+        while( ADManager.Instance.RewardedADSet.adStatus == AD_STATUS.NONE || 
+               ADManager.Instance.RewardedADSet.adStatus == AD_STATUS.REQUEST )
         {
             yield return new WaitForSeconds( 1f );
         }
 
-        if( MonoSingleton<ADManager>.Instance.RewardedADSet.adStatus == AD_STATUS.LOAD_OK )
+        if( ADManager.Instance.RewardedADSet.adStatus == AD_STATUS.LOAD_OK )
         {
             goWaitAD.SetActive( false );
         }
@@ -129,6 +129,6 @@ public class CheckRewardAD : MonoBehaviour
 
     public void OnClickShowAD()
     {
-        MonoSingleton<ADManager>.Instance.ShowRewardedVideoAd( new ADManager.OnRewardADReturn( OnCloseRewardAD ) );
+        ADManager.Instance.ShowRewardedVideoAd( new ADManager.OnRewardADReturn( OnCloseRewardAD ) );
     }
 }

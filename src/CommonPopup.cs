@@ -115,11 +115,11 @@ public class CommonPopup : MonoBehaviour {
 
 		if(mButtonType == PopupManager.ButtonType.SELECTGAME)
 		{
-			MonoSingleton<PopupManager>.Instance.HandlePopup(m_iClickBtnKind);
+			PopupManager.Instance.HandlePopup(m_iClickBtnKind);
 		}
 		else
 		{
-			MonoSingleton<PopupManager>.Instance.HandlePopup(m_bClickedYes);
+			PopupManager.Instance.HandlePopup(m_bClickedYes);
 		}
     }
 	/// <summary>

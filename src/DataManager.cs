@@ -558,7 +558,7 @@ public class DataManager : MonoSingleton<DataManager>
         PlayerPrefs.SetString( "SETTING_DATA", Convert.ToBase64String( ms.GetBuffer() ) );
 
         // Saving settings also applies the sound setting at once.
-        MonoSingleton<SoundManager>.Instance.SetSoundOnOff( settingData.bSoundOn );
+        SoundManager.Instance.SetSoundOnOff( settingData.bSoundOn );
     }
 
     public void GetHint( int count )

@@ -60,7 +60,7 @@ public class DiffPopup : MonoBehaviour
     void SetInfo()
     {
         // Highlights the difficulty in progress, or the last one chosen when no game is saved.
-        m_iCurrentDifficulty = MonoSingleton<DataManager>.Instance.GetPlayingDifficulty();
+        m_iCurrentDifficulty = DataManager.Instance.GetPlayingDifficulty();
 
         for( int i = 0; i < labDifficultyName.Length; i++ )
         {
@@ -94,10 +94,10 @@ public class DiffPopup : MonoBehaviour
     {
         // The new difficulty is saved before ResetPlayData, which copies lastDifficulty into the
         // new play record.
-        MonoSingleton<DataManager>.Instance.userInfoData.lastDifficulty = m_iFocusNum;
-        MonoSingleton<DataManager>.Instance.SaveUserInfo();
+        DataManager.Instance.userInfoData.lastDifficulty = m_iFocusNum;
+        DataManager.Instance.SaveUserInfo();
 
-        MonoSingleton<DataManager>.Instance.ResetPlayData();
+        DataManager.Instance.ResetPlayData();
 
         SetInfo();
         GameManager.Instance.ChangeDifficulty();
@@ -109,9 +109,9 @@ public class DiffPopup : MonoBehaviour
         // progress, the player must confirm first, because changing difficulty discards it.
         if( m_iCurrentDifficulty != m_iFocusNum )
         {
-            if( MonoSingleton<DataManager>.Instance.IsExistPlayData() == true )
+            if( DataManager.Instance.IsExistPlayData() == true )
             {
-                MonoSingleton<PopupManager>.Instance.ShowCommonPopup( "MSG_CHANGE_DIFF", PopupManager.ButtonType.YESNO, new PopupManager.OnPopupReturn( OnReturnPopup ) );
+                PopupManager.Instance.ShowCommonPopup( "MSG_CHANGE_DIFF", PopupManager.ButtonType.YESNO, new PopupManager.OnPopupReturn( OnReturnPopup ) );
             }
             else
             {

@@ -44,7 +44,7 @@ public class GameManager : MonoBehaviour {
 
 	private DataManager Data
 	{
-		get { return MonoSingleton<DataManager>.Instance; }
+		get { return DataManager.Instance; }
 	}
 
 	void Awake()
@@ -56,18 +56,18 @@ public class GameManager : MonoBehaviour {
 	{
 		DataManager data = Data;
 		data.LoadSettingData();
-		MonoSingleton<SoundManager>.Instance.SetSoundOnOff(data.settingData.bSoundOn);
+		SoundManager.Instance.SetSoundOnOff(data.settingData.bSoundOn);
 		m_bFirstGame = (data.LoadUserInfo() == false);
 		data.LoadPlayData();
 
-		MonoSingleton<AppAnalytics>.Instance.InitAnalytics(data.userInfoData.UID);
-		MonoSingleton<AppAnalytics>.Instance.RegistLocalNotification();
+		AppAnalytics.Instance.InitAnalytics(data.userInfoData.UID);
+		AppAnalytics.Instance.RegistLocalNotification();
 
-		MonoSingleton<ADManager>.Instance.InitAD();
-		MonoSingleton<ADManager>.Instance.SetADFree(data.userInfoData.bAdFree);
-		MonoSingleton<ADManager>.Instance.ShowBanner();
+		ADManager.Instance.InitAD();
+		ADManager.Instance.SetADFree(data.userInfoData.bAdFree);
+		ADManager.Instance.ShowBanner();
 
-		MonoSingleton<SocialManager>.Instance.ConnectGameCenter();
+		SocialManager.Instance.ConnectGameCenter();
 		IAPManager.Instance.InitIAP();
 
 		// 진행 중인 게임 복구
@@ -114,7 +114,7 @@ public class GameManager : MonoBehaviour {
 		goTitle.SetActive(true);
 
 		SetDifficultyLabel();
-		MonoSingleton<SoundManager>.Instance.PlayEffect(SoundManager.Sound_ID.Lobby);
+		SoundManager.Instance.PlayEffect(SoundManager.Sound_ID.Lobby);
 	}
 
 	void ShowGame()
@@ -133,7 +133,7 @@ public class GameManager : MonoBehaviour {
 		goNoteMode.SetActive(playData.mode == SolveMode.NOTE);
 		SelectBlock(playData.selectedIndex, blocks[playData.selectedIndex].GetNumber());
 
-		MonoSingleton<SoundManager>.Instance.PlayEffect(SoundManager.Sound_ID.Start);
+		SoundManager.Instance.PlayEffect(SoundManager.Sound_ID.Start);
 
 		// 첫 게임에는 도움말
 		if (m_bFirstGame)
@@ -164,7 +164,7 @@ public class GameManager : MonoBehaviour {
 			result_grp.goCharacters[i].SetActive(i == userInfo.selecteChar);
 
 		result_grp.root.SetActive(true);
-		MonoSingleton<SoundManager>.Instance.PlayEffect(SoundManager.Sound_ID.Result);
+		SoundManager.Instance.PlayEffect(SoundManager.Sound_ID.Result);
 	}
 
 	void SetDifficultyLabel()
@@ -228,7 +228,7 @@ public class GameManager : MonoBehaviour {
 		m_bEndInit = false;
 		UpdateNumberBtn();
 
-		MonoSingleton<AppAnalytics>.Instance.SendEvent("game_start", "difficulty", difficulty.ToString());
+		AppAnalytics.Instance.SendEvent("game_start", "difficulty", difficulty.ToString());
 	}
 
 	/// <summary>
@@ -346,7 +346,7 @@ public class GameManager : MonoBehaviour {
 		// 완료: 대각선으로 퍼지는 이펙트가 마지막 칸에서 끝나면 ClearLevel
 		m_bEndInit = true;
 		Data.SavePlayData();
-		MonoSingleton<SoundManager>.Instance.PlayEffect(SoundManager.Sound_ID.Allcorrect);
+		SoundManager.Instance.PlayEffect(SoundManager.Sound_ID.Allcorrect);
 
 		for (int i = 0; i < blocks.Length; i++)
 			blocks[i].ShowEndEff(i / 9 + i % 9, true);
@@ -365,15 +365,15 @@ public class GameManager : MonoBehaviour {
 		int beforeChar = data.GetLastOpenChar();
 
 		data.SetGameResult(difficulty, true, playTime, score);
-		MonoSingleton<SocialManager>.Instance.PostingScore(difficulty, score);
-		MonoSingleton<AppAnalytics>.Instance.SendEvent("game_clear", "difficulty", difficulty.ToString());
+		SocialManager.Instance.PostingScore(difficulty, score);
+		AppAnalytics.Instance.SendEvent("game_clear", "difficulty", difficulty.ToString());
 		m_iOpenChar = data.GetLastOpenChar() > beforeChar ? data.GetLastOpenChar() : -1;
 
 		data.ResetPlayData();
 		m_iGameDifficulty = -1;
 
 		ShowResult(difficulty, score, bNewBest, playTime);
-		MonoSingleton<ADManager>.Instance.ShowInterstitialAd();
+		ADManager.Instance.ShowInterstitialAd();
 	}
 
 	/// 결과 애니메이션 끝
@@ -534,7 +534,7 @@ public class GameManager : MonoBehaviour {
 
 			playData.bUseNote = true;
 			block.NoteNumber(num);
-			MonoSingleton<SoundManager>.Instance.PlayEffect(SoundManager.Sound_ID.Note);
+			SoundManager.Instance.PlayEffect(SoundManager.Sound_ID.Note);
 		}
 		else
 		{
@@ -542,7 +542,7 @@ public class GameManager : MonoBehaviour {
 			if (block.GetNumber() > 0)
 			{
 				bool bCorrect = block.GetNumber() == block.GetFixNumber();
-				MonoSingleton<SoundManager>.Instance.PlayEffect(bCorrect ? SoundManager.Sound_ID.Correct : SoundManager.Sound_ID.Incorrect);
+				SoundManager.Instance.PlayEffect(bCorrect ? SoundManager.Sound_ID.Correct : SoundManager.Sound_ID.Incorrect);
 			}
 			UpdateNumberBtn();
 		}
@@ -560,7 +560,7 @@ public class GameManager : MonoBehaviour {
 
 		playData.bUseErase = true;
 		block.EraseNumber();
-		MonoSingleton<SoundManager>.Instance.PlayEffect(SoundManager.Sound_ID.Erase);
+		SoundManager.Instance.PlayEffect(SoundManager.Sound_ID.Erase);
 
 		UpdateNumberBtn();
 		CheckUniqueNote();
@@ -591,7 +591,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		SetHintLabel();
-		MonoSingleton<SoundManager>.Instance.PlayEffect(SoundManager.Sound_ID.Hint1);
+		SoundManager.Instance.PlayEffect(SoundManager.Sound_ID.Hint1);
 		UpdateNumberBtn();
 		CheckUniqueNote();
 		CheckClear();
@@ -622,7 +622,7 @@ public class GameManager : MonoBehaviour {
 			blocks[i].QuickMemo(true);
 
 		CheckUniqueNote();
-		MonoSingleton<SoundManager>.Instance.PlayEffect(SoundManager.Sound_ID.Note);
+		SoundManager.Instance.PlayEffect(SoundManager.Sound_ID.Note);
 	}
 
 	/// <summary>
@@ -658,7 +658,7 @@ public class GameManager : MonoBehaviour {
 		playData.bUseUndo = true;
 		Data.SavePlayData();
 
-		MonoSingleton<SoundManager>.Instance.PlayEffect(SoundManager.Sound_ID.Undo);
+		SoundManager.Instance.PlayEffect(SoundManager.Sound_ID.Undo);
 		UpdateNumberBtn();
 		CheckUniqueNote();
 	}
@@ -878,17 +878,17 @@ public class GameManager : MonoBehaviour {
 
 	public void ShowAchivement()
 	{
-		MonoSingleton<SocialManager>.Instance.ConnectGameCenter((bool success) => {
+		SocialManager.Instance.ConnectGameCenter((bool success) => {
 			if (success)
-				MonoSingleton<SocialManager>.Instance.ShowAchivement();
+				SocialManager.Instance.ShowAchivement();
 		});
 	}
 
 	public void ShowLeaderboard()
 	{
-		MonoSingleton<SocialManager>.Instance.ConnectGameCenter((bool success) => {
+		SocialManager.Instance.ConnectGameCenter((bool success) => {
 			if (success)
-				MonoSingleton<SocialManager>.Instance.ShowLeaderboard();
+				SocialManager.Instance.ShowLeaderboard();
 		});
 	}
 
@@ -911,7 +911,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		GiveItem(kind);
-		MonoSingleton<AppAnalytics>.Instance.AdbrixPurchase((int)kind);
+		AppAnalytics.Instance.AdbrixPurchase((int)kind);
 	}
 
 	public void OnReturnRestore(bool bSuccess, IAPManager.PID_KIND kind)
@@ -938,14 +938,14 @@ public class GameManager : MonoBehaviour {
 			case IAPManager.PID_KIND.PID_no_ads:
 				data.userInfoData.bAdFree = true;
 				data.SaveUserInfo();
-				MonoSingleton<ADManager>.Instance.SetADFree(true);
+				ADManager.Instance.SetADFree(true);
 				break;
 		}
 
 		ui_grp.ui_ShhopPopup.SetUnlimitBtn();
 		ui_grp.ui_ShhopPopup.SetAdFreeBtn();
 		SetHintLabel();
-		MonoSingleton<SoundManager>.Instance.PlayEffect(SoundManager.Sound_ID.Buy);
+		SoundManager.Instance.PlayEffect(SoundManager.Sound_ID.Buy);
 	}
 
 	void CheckBackKey()
@@ -1009,7 +1009,7 @@ public class GameManager : MonoBehaviour {
 			case "2_Num_9_Btn":         ClickNumber(9);                             break;
 			case "2_Note_Btn":
 				ChangeMode();
-				MonoSingleton<SoundManager>.Instance.PlayEffect(SoundManager.Sound_ID.Note);
+				SoundManager.Instance.PlayEffect(SoundManager.Sound_ID.Note);
 				break;
 			case "2_Erase_Btn":         EraseNumber();                              break;
 			case "2_Undo_Btn":          UndoAction();                               break;

@@ -55,11 +55,11 @@ public class SettingPopup : MonoBehaviour {
 		m_bSoundOn = bOn;
 		goSoundOffBtn.SetActive(!m_bSoundOn);
 
-		MonoSingleton<DataManager>.Instance.settingData.bSoundOn = m_bSoundOn;
-		MonoSingleton<DataManager>.Instance.SaveSettingData();
+		DataManager.Instance.settingData.bSoundOn = m_bSoundOn;
+		DataManager.Instance.SaveSettingData();
 
 		if(m_bSoundOn)
-			MonoSingleton<SoundManager>.Instance.PlayEffect(SoundManager.Sound_ID.Select);
+			SoundManager.Instance.PlayEffect(SoundManager.Sound_ID.Select);
 	}
 
 	private void ChangeNoti(bool bOn)
@@ -67,18 +67,18 @@ public class SettingPopup : MonoBehaviour {
 		m_bNotiOn = bOn;
 		goNotiOffBtn.SetActive(!m_bNotiOn);
 
-		MonoSingleton<DataManager>.Instance.settingData.bNotificationOn = m_bNotiOn;
-		MonoSingleton<DataManager>.Instance.SaveSettingData();
+		DataManager.Instance.settingData.bNotificationOn = m_bNotiOn;
+		DataManager.Instance.SaveSettingData();
 
 		// Pushes the saved flag to analytics so push delivery matches the toggle.
-		MonoSingleton<AppAnalytics>.Instance.SetPushEnable(MonoSingleton<DataManager>.Instance.settingData.bNotificationOn );
+		AppAnalytics.Instance.SetPushEnable(DataManager.Instance.settingData.bNotificationOn );
 	}
 
 
 	private void SetInfo()
 	{
-		m_bSoundOn = MonoSingleton<DataManager>.Instance.settingData.bSoundOn;
-		m_bNotiOn = MonoSingleton<DataManager>.Instance.settingData.bNotificationOn;
+		m_bSoundOn = DataManager.Instance.settingData.bSoundOn;
+		m_bNotiOn = DataManager.Instance.settingData.bNotificationOn;
 		
 		goSoundOffBtn.SetActive(!m_bSoundOn);
 		goNotiOffBtn.SetActive(!m_bNotiOn);
@@ -124,7 +124,7 @@ public class SettingPopup : MonoBehaviour {
 			case "10_Lang_Btn" :
 				FunnyLocalize.NextLanguage();
 				SetLangFlag();
-				MonoSingleton<AppAnalytics>.Instance.RegistLocalNotification();
+				AppAnalytics.Instance.RegistLocalNotification();
 				break;
         }
 	

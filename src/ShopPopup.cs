@@ -68,14 +68,14 @@ public class ShopPopup : MonoBehaviour {
 	/// </summary>
 	public void SetUnlimitBtn()
 	{
-		bool bUnlimit = MonoSingleton<DataManager>.Instance.userInfoData.bUnLimitHint;
+		bool bUnlimit = DataManager.Instance.userInfoData.bUnLimitHint;
 		goUnlimitBtn.SetActive(!bUnlimit);
 		goUnlimitMask.SetActive(bUnlimit);
 	}
 
 	public void SetAdFreeBtn()
 	{
-		bool bAdFree = MonoSingleton<DataManager>.Instance.userInfoData.bAdFree;
+		bool bAdFree = DataManager.Instance.userInfoData.bAdFree;
 		goAdFreeBtn.SetActive(!bAdFree);
 		goAdFreeMask.SetActive(bAdFree);
 	}

@@ -13,7 +13,7 @@ public class StatisticPopup : UI_PoupupBase
 
     private void SetInfo()
     {
-        UserInfo userInfo = MonoSingleton<DataManager>.Instance.userInfoData;
+        UserInfo userInfo = DataManager.Instance.userInfoData;
         int totalCount = userInfo.recordData.Length;
 
         int totalWinCount = 0;
@@ -34,7 +34,7 @@ public class StatisticPopup : UI_PoupupBase
 
     public void ResetRecordData()
     {
-        MonoSingleton<DataManager>.Instance.ResetRecordData();        
+        DataManager.Instance.ResetRecordData();        
     }
 
 

@@ -75,9 +75,9 @@ public class RuleTests
 	[Fact]
 	public void Removing_a_second_copy_of_a_manager_keeps_the_first()
 	{
-		Manager first = MonoSingleton<Manager>.Instance;
+		Manager first = Manager.Instance;
 		UnityEngine.Object.Destroy(new UnityEngine.GameObject("Copy").AddComponent<Manager>());
-		Assert.Same(first, MonoSingleton<Manager>.Instance);
+		Assert.Same(first, Manager.Instance);
 	}
 
 	/// <summary>
