@@ -2,8 +2,6 @@ public class AchivePopup : UnityEngine.MonoBehaviour {
     private bool bIsOpenAni;
     private bool m_bPlayingTween;
     public TweenScale tweenOpen;
-    public AchivePopup() {
-    }
     public void OpenPopup() {
         // The tween is set up before activation, so the popup shows at the squashed 0.1 height.
         PlayOpenTween(true);

@@ -1,7 +1,5 @@
 public class AnimantionEvent : UnityEngine.MonoBehaviour {
 
-    public AnimantionEvent() {
-    }
     /// <summary>
     /// Animation events look handlers up by name, so renaming this breaks the link.
     /// </summary>

@@ -6,8 +6,6 @@ public class AppAnalytics : MonoSingleton<AppAnalytics> {
     private const int kMaxLogSize = 16382;
     private string m_strUID;
     Firebase.DependencyStatus dependencyStatus = Firebase.DependencyStatus.UnavailableOther;
-    public AppAnalytics() {
-    }
     private void Awake() {
         IgaworksUnityAOS.IgaworksUnityPluginAOS.InitPlugin();
     }

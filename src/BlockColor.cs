@@ -9,6 +9,4 @@ public class BlockColor {
     public UnityEngine.Color color_selected;
     public UnityEngine.Color color_focus;
     public UnityEngine.Color color_number;
-    public BlockColor() {
-    }
 }

@@ -529,7 +529,7 @@ public class Blocks : MonoBehaviour {
 		}
 
 		// Cells fade in turn, 0.1 s apart, so order 10 starts after 1 s.
-		float fDelay = (float)order * 0.1f;
+		float fDelay = order * 0.1f;
 
 		TA_Effect.ResetToBeginning();
 		TA_Effect.delay = fDelay;
@@ -599,9 +599,8 @@ public class Blocks : MonoBehaviour {
 				m_bIsNote[iNum] = !(m_bIsNote[iNum]) ;
 				this.goNotes[iNum].SetActive(m_bIsNote[iNum]);
 
-				int beforeNum = 0;
 				GameManager.Instance.AddPlayAction(m_bIsNote[iNum] ? 3 : 4
-					, m_iIndex, num, beforeNum);
+					, m_iIndex, num, 0);
 			}
 		}
 	}

@@ -188,10 +188,6 @@ public class DataManager : MonoSingleton<DataManager>
     public void MakeUserInfo()
 	{
         userInfoData = new UserInfo();
-        // Five difficulties; recordData is indexed by difficulty, and the popup buttons use 0 to
-        // 4.
-        int     diff_count = 5;
-
         userInfoData.UID            = SystemInfo.deviceUniqueIdentifier;
         userInfoData.totalPoint     = 0;
         userInfoData.selecteChar    = 0;
@@ -201,8 +197,9 @@ public class DataManager : MonoSingleton<DataManager>
         userInfoData.bUnLimitHint   = false;
         userInfoData.bAdFree        = false;
 
-		userInfoData.recordData = new RECORD_DATA[diff_count];
-		for( int i = 0; i < diff_count; i++ )
+		// recordData is indexed by difficulty, and the popup buttons use 0 to 4.
+		userInfoData.recordData = new RECORD_DATA[ConstValue.Level_Count];
+		for( int i = 0; i < ConstValue.Level_Count; i++ )
 		{
             userInfoData.recordData[i] = new RECORD_DATA();
 
@@ -497,11 +494,10 @@ public class DataManager : MonoSingleton<DataManager>
     /// </summary>
     public void ResetRecordData()
     {
-        int     diff_count = 5;
         userInfoData.totalPoint = 0;
         userInfoData.selecteChar= 0;
 
-        for( int i = 0; i < diff_count; i++ )
+        for( int i = 0; i < ConstValue.Level_Count; i++ )
         {
             userInfoData.recordData[i] = new RECORD_DATA();
 

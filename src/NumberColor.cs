@@ -8,6 +8,4 @@ public class NumberColor {
     public UnityEngine.Color fix_color;
     public UnityEngine.Color focus_color;
     public UnityEngine.Color idle_color;
-    public NumberColor() {
-    }
 }
