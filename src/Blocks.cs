@@ -28,7 +28,7 @@ public class Blocks : MonoBehaviour {
 	int m_iAreaIndex;
 
 	public bool m_bFixed = false;
-	int m_iFixNumNumber = 0; // 고정값
+	int m_iFixNumber = 0; // 고정값
 	int m_iCheckNumber = 0; // 유저가 입력한 값
 
 	bool m_bIsFinishEffect = false;
@@ -36,7 +36,7 @@ public class Blocks : MonoBehaviour {
 	private List<int> mDuplicateList = new List<int>();
 	private bool[] m_bIsNote;
 
-	private BlockState blockSates;
+	private BlockState blockState;
 
 	public void SetHelpNumber(int index, int num)
 	{
@@ -46,18 +46,18 @@ public class Blocks : MonoBehaviour {
 		m_iRowIndex = m_iIndex / 9;
 		m_iColumnIndex = m_iIndex % 9;
 		m_iAreaIndex = (m_iRowIndex / 3) * 3 + (m_iColumnIndex / 3);
-		m_iFixNumNumber = num;
+		m_iFixNumber = num;
 		// A positive value means a given clue; zero leaves the cell empty and editable.
 		m_bFixed = num > 0;
 		if (m_bFixed)
 		{
-			m_iCheckNumber = m_iFixNumNumber;
-			blockSates = BlockState.IDLE;
+			m_iCheckNumber = m_iFixNumber;
+			blockState = BlockState.IDLE;
 		}
 		else
 		{
 			m_iCheckNumber = 0;
-			blockSates = BlockState.EMPTY;
+			blockState = BlockState.EMPTY;
 		}
 			
 		this.labNumber.text = m_iCheckNumber.ToString();
@@ -154,13 +154,13 @@ public class Blocks : MonoBehaviour {
 
 		if (m_bFixed)
 		{
-			m_iCheckNumber = m_iFixNumNumber;
-			blockSates = BlockState.IDLE;
+			m_iCheckNumber = m_iFixNumber;
+			blockState = BlockState.IDLE;
 		}
 		else
 		{
 			m_iCheckNumber = 0;
-			blockSates = BlockState.EMPTY;
+			blockState = BlockState.EMPTY;
 		}
 
 		this.labNumber.text = m_iCheckNumber.ToString();
@@ -192,17 +192,17 @@ public class Blocks : MonoBehaviour {
 		m_iColumnIndex = m_iIndex % 9;
 		m_iAreaIndex = (m_iRowIndex / 3) * 3 + (m_iColumnIndex / 3);
 
-		m_iFixNumNumber = num;
+		m_iFixNumber = num;
 		m_bFixed = isFixed;
 		if (m_bFixed)
 		{
-			m_iCheckNumber = m_iFixNumNumber;
-			blockSates = BlockState.IDLE;
+			m_iCheckNumber = m_iFixNumber;
+			blockState = BlockState.IDLE;
 		}
 		else
 		{
 			m_iCheckNumber = 0;
-			blockSates = BlockState.EMPTY;
+			blockState = BlockState.EMPTY;
 		}
 
 		this.labNumber.text = m_iCheckNumber.ToString();
@@ -235,7 +235,7 @@ public class Blocks : MonoBehaviour {
 		}
 		else
 		{
-			if (blockSates == BlockState.SELECT)
+			if (blockState == BlockState.SELECT)
 			{
 				this.labNumber.color = numberColor.focus_color;
 			}
@@ -281,11 +281,11 @@ public class Blocks : MonoBehaviour {
 
 	public void FocusOff()
 	{
-		if (blockSates == BlockState.FOCUS ||
-			blockSates == BlockState.SELECT ||
-			blockSates == BlockState.SAMENUMBER)
+		if (blockState == BlockState.FOCUS ||
+			blockState == BlockState.SELECT ||
+			blockState == BlockState.SAMENUMBER)
 		{
-			blockSates = BlockState.IDLE;
+			blockState = BlockState.IDLE;
 			sprBg.color = colors.color_empty;
 			sprBg.gameObject.SetActive(false);
 
@@ -304,7 +304,7 @@ public class Blocks : MonoBehaviour {
 	{
 		if (m_iIndex == selIndex)
 		{
-			blockSates = BlockState.SELECT;
+			blockState = BlockState.SELECT;
 			sprBg.color = colors.color_selected;
 			sprBg.gameObject.SetActive(true);
 
@@ -312,7 +312,7 @@ public class Blocks : MonoBehaviour {
 		}
 		else if (m_iCheckNumber != 0 && selNum == m_iCheckNumber)
 		{
-			blockSates = BlockState.SAMENUMBER;
+			blockState = BlockState.SAMENUMBER;
 			sprBg.color = colors.color_number;
 			sprBg.gameObject.SetActive(true);
 
@@ -320,7 +320,7 @@ public class Blocks : MonoBehaviour {
 		}
 		else if(IsSameLineOrArea(rowIndex, colIndex, areaIndex))
 		{
-			blockSates = BlockState.FOCUS;
+			blockState = BlockState.FOCUS;
 			sprBg.color = colors.color_focus;
 			sprBg.gameObject.SetActive(true);
 
@@ -426,9 +426,9 @@ public class Blocks : MonoBehaviour {
 
 		int beforeNumber = m_iCheckNumber;
 
-		// For a cell that isn't fixed, m_iFixNumNumber is expected to hold the answer digit, so
+		// For a cell that isn't fixed, m_iFixNumber is expected to hold the answer digit, so
 		// the hint copies it in.
-		m_iCheckNumber = m_iFixNumNumber;
+		m_iCheckNumber = m_iFixNumber;
 		this.SetNumber();
 
 		// 중복체크
@@ -545,7 +545,7 @@ public class Blocks : MonoBehaviour {
 	/// 원래 숫자
 	public int GetFixNumber()
 	{
-		return m_iFixNumNumber;
+		return m_iFixNumber;
 	}
 
 	public int GetDuplicateCount()
@@ -704,7 +704,7 @@ public class Blocks : MonoBehaviour {
 				return;
 			}
 
-			int quickNumber = GameManager.Instance.GetQuickMenuNumber(m_iIndex, m_iRowIndex, m_iColumnIndex, m_iAreaIndex);
+			int quickNumber = GameManager.Instance.GetQuickMemoNumber(m_iIndex, m_iRowIndex, m_iColumnIndex, m_iAreaIndex);
 			if (quickNumber > 0)
 			{
 				this.QuickNoteNumber(quickNumber, saveAction ? 6 : 12);

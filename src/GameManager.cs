@@ -460,7 +460,7 @@ public class GameManager : MonoBehaviour {
 	/// <summary>
 	/// The digits that the row, column and box leave free, packed as Blocks packs notes.
 	/// </summary>
-	public int GetQuickMenuNumber(int index, int row, int col, int area)
+	public int GetQuickMemoNumber(int index, int row, int col, int area)
 	{
 		DataManager data = Data;
 		bool[] bUsed = new bool[10];

@@ -20,7 +20,7 @@ public class PopupManager : MonoSingleton<PopupManager>  {
 		SELECTGAME,
 	}
 
-	private OnPopupReturn opPopupReturn;
+	private OnPopupReturn onPopupReturn;
 	private OnSelectReturn onSelectReturn;
 
 	public CommonPopup popup_common;
@@ -31,10 +31,10 @@ public class PopupManager : MonoSingleton<PopupManager>  {
 	{
 		// A new request drops any callback not yet answered, so only the latest caller is
 		// notified.
-		if(opPopupReturn != null)
-			opPopupReturn = null;
+		if(onPopupReturn != null)
+			onPopupReturn = null;
 
-		opPopupReturn = popupReturn;
+		onPopupReturn = popupReturn;
 
 		// key is a localization key, not display text; use ShowCommonPopupWithMsg for literal
 		// text.
@@ -43,10 +43,10 @@ public class PopupManager : MonoSingleton<PopupManager>  {
 	}
     public void ShowCommonPopupWithMsg(string message, ButtonType btnType, OnPopupReturn popupReturn = null)
     {
-        if (opPopupReturn != null)
-            opPopupReturn = null;
+        if (onPopupReturn != null)
+            onPopupReturn = null;
         onSelectReturn = null;
-        opPopupReturn = popupReturn;
+        onPopupReturn = popupReturn;
         popup_common.OpenPopup(message, btnType);
     }
 
@@ -61,7 +61,7 @@ public class PopupManager : MonoSingleton<PopupManager>  {
 		if(onSelectReturn != null)
 			onSelectReturn = null;
 
-		opPopupReturn = null;
+		onPopupReturn = null;
 		onSelectReturn = popupReturn;
 
 		string msg = FunnyLocalize.GetString("MSG_SELECT_GAME");
@@ -79,24 +79,24 @@ public class PopupManager : MonoSingleton<PopupManager>  {
     /// </summary>
     public void HandlePopup(bool bYes)
 	{
-		if(opPopupReturn != null)
+		if(onPopupReturn != null)
 		{
-			opPopupReturn(bYes);
-			opPopupReturn = null;
+			onPopupReturn(bYes);
+			onPopupReturn = null;
 		}
 		if(onSelectReturn != null)
 			onSelectReturn = null;
 	}
 
-	public void HandlePopup(int bKind)
+	public void HandlePopup(int buttonKind)
 	{
 		if(onSelectReturn != null)
 		{
-			onSelectReturn(bKind);
+			onSelectReturn(buttonKind);
 			onSelectReturn = null;
 		}
-		if(opPopupReturn != null)
-			opPopupReturn = null;
+		if(onPopupReturn != null)
+			onPopupReturn = null;
 	}
   
 

@@ -7,6 +7,6 @@ namespace Com.Google.Android.Gms.Games.Stats
 	/// </summary>
 	public interface Stats
 	{
-		PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats (GoogleApiClient	arg_GoogleApiClient_1, 	bool	arg_bool_2);
+		PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats (GoogleApiClient apiClient, bool forceReload);
 	}
 }
