@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// The jobs on the board, each from a fresh profile through the player.
+/// Play on the board, each case from a fresh profile through the player.
 /// </summary>
 public class GameTests
 {

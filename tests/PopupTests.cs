@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// The jobs of the popups and panels, each from a fresh profile through the player.
+/// The popups and panels, each case from a fresh profile through the player.
 /// </summary>
 public class PopupTests
 {

@@ -6,7 +6,7 @@ using System.Text.Json;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on: generation by level, records, the paid store and the ad turns.
+/// The rules play rests on: generation by level, records, the paid store and the ad turns.
 /// </summary>
 public class RuleTests
 {
